@@ -55,7 +55,7 @@ namespace WPF_Scan_Telerik
                 if (db != null)
                 {
                     Apps.db.NS_DevicePermission.Remove(db);
-                    newlist.Remove(newlist.FirstOrDefault(s => s.ID == ID));
+                    newlist.FirstOrDefault(s => s.DeviceNo == db.DeviceNo.ToString()).Details.Remove(db);
                     if (Apps.db.SaveChanges() > 0)
                     {
                         Apps.Alert("删除成功！");

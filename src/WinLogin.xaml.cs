@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Telerik.Windows.Controls;
-using WPF_Scan_Telerik.Class;
 
 namespace WPF_Scan_Telerik
 {

@@ -1,11 +1,11 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Animation;
 using Telerik.Windows.Controls;
-using WPF_Scan_Telerik.Class;
 using Telerik.Windows;
 using NorthStar_DoMain.Data;
 
@@ -24,8 +24,22 @@ namespace WPF_Scan_Telerik
             desktopAlertManager = new RadDesktopAlertManager(AlertScreenPosition.BottomRight, 5);
             UserInitData();
         }
+        /// <summary>
+        /// 每台平板一个标签，点击查看设备详情
+        /// </summary>
         void UserInitData()
         {
+            foreach (var device in Apps.db.NS_Device.ToList())
+            {
+                Label label = new Label
+                {
+                    Content = device.DeviceNo,
+                    ToolTip = device.DeviceNo,
+                    Margin = new Thickness(5)
+                };
+                label.MouseDown += Label_MouseDown;
+                wp_Device.Children.Add(label);
+            }
         }
 
         private void RadWindow_Closed(object sender, WindowClosedEventArgs e)

@@ -1,4 +1,4 @@
-using CyvoFen_DoMain.Data;
+using NorthStar_DoMain.Data;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -6,9 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.GridView.ColumnChooser;
-using Telerik.Windows.Controls.GridView.Export;
-using Telerik.Windows.Data;
 
 namespace WPF_Scan_Telerik
 {
@@ -101,14 +98,14 @@ namespace WPF_Scan_Telerik
 
             if (!model.OrderReleaesStatus)
             {
-                // The status and date are set on the tracked entity before the user confirms; they
-                // are written by the SaveChanges call inside the confirm action.
-                model.OrderReleaesStatus = true;
-                model.CreateDate = DateTime.Now;
                 try
                 {
                     Apps.Confirm("确定要派单[" + ID + "]吗？\r\n", () =>
                     {
+                        // The status and date are set only once the user has confirmed; the
+                        // SaveChanges call below writes them.
+                        model.OrderReleaesStatus = true;
+                        model.CreateDate = DateTime.Now;
                         // 订单下所有条码
                         var tab_barcode = Apps.db.NS_Barcode.Where(s => s.OrderNo == ID);
                         // 对应工序

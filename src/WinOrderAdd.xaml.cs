@@ -1,4 +1,4 @@
-using CyvoFen_DoMain.Data;
+using NorthStar_DoMain.Data;
 using System;
 using System.Linq;
 using System.Windows;

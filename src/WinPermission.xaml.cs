@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.GridView;
 using WPF_Scan_Telerik.Model;
 
 namespace WPF_Scan_Telerik
@@ -30,10 +29,10 @@ namespace WPF_Scan_Telerik
             // dispatched add runs.
             Apps.RunAsyncData(() =>
             {
-                List<CyvoFen_DoMain.Data.View_AccountParent> AccountParent = Apps.db.View_AccountParent.ToList();
+                List<NorthStar_DoMain.Data.View_AccountParent> AccountParent = Apps.db.View_AccountParent.ToList();
                 foreach (var temp in Apps.db.NS_Account.ToArray())
                 {
-                    ObservableCollection<CyvoFen_DoMain.Data.View_AccountParent> Details = new ObservableCollection<CyvoFen_DoMain.Data.View_AccountParent>();
+                    ObservableCollection<NorthStar_DoMain.Data.View_AccountParent> Details = new ObservableCollection<NorthStar_DoMain.Data.View_AccountParent>();
                     // Detail rows for one account come from the view list fetched once above, so
                     // each account costs no further database query.
                     var temList = AccountParent.Where(s => s.AccountNo == temp.AccountNo).OrderBy(s => s.StepStypeID).ToList();
@@ -49,7 +48,7 @@ namespace WPF_Scan_Telerik
                             AccountNo = temp.AccountNo,
                             UserName = temp.UserName,
                             CreateDate = temp.CreateDate,
-                            Details = new ObservableCollection<CyvoFen_DoMain.Data.View_AccountParent>(Details.OrderBy(s => s.TypeName))
+                            Details = new ObservableCollection<NorthStar_DoMain.Data.View_AccountParent>(Details.OrderBy(s => s.TypeName))
                         });
                     }));
                 }

@@ -1,4 +1,4 @@
-using CyvoFen_DoMain.Data;
+using NorthStar_DoMain.Data;
 using System;
 using System.Linq;
 using System.Windows;
@@ -43,7 +43,7 @@ namespace WPF_Scan_Telerik
                 {
                     // The view row is built by hand from the selected names instead of re-reading
                     // the view, so the grid shows the new permission without a reload.
-                    CyvoFen_DoMain.Data.View_AccountParent view = new CyvoFen_DoMain.Data.View_AccountParent
+                    NorthStar_DoMain.Data.View_AccountParent view = new NorthStar_DoMain.Data.View_AccountParent
                     {
                         ID = model.ID,
                         AccountNo = view_AccountParent.AccountNo,

@@ -6,10 +6,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
-using CyvoFen_DoMain;
-using CyvoFen_DoMain.Data;
+using NorthStar_DoMain;
+using NorthStar_DoMain.Data;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.GridView;
 
 namespace WPF_Scan_Telerik
 {

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using CyvoFen_DoMain.Data;
+using NorthStar_DoMain.Data;
 
 namespace WPF_Scan_Telerik {
     /// <summary>
@@ -13,7 +13,7 @@ namespace WPF_Scan_Telerik {
         /// <summary>
         /// Steps of the type being edited; when non-empty its first item fixes the type and the
         /// combo is locked. Only the second constructor sets it, and a successful add appends to
-        /// it.
+        /// it when it is set.
         /// </summary>
         ObservableCollection<NS_Step> SelectList;
 
@@ -99,7 +99,8 @@ namespace WPF_Scan_Telerik {
                     };
                     Apps.db.NS_Step.Add(NewModel);
                     if (Apps.db.SaveChanges() > 0) {
-                        SelectList.Add(NewModel);
+                        if (SelectList != null)
+                            SelectList.Add(NewModel);
                         Apps.Alert("添加成功！");
                         // Advance the number so consecutive adds default to the next slot, e.g. 5
                         // becomes 6.

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using CyvoFen_DoMain.Data;
+using NorthStar_DoMain.Data;
 
 namespace WPF_Scan_Telerik {
     /// <summary>

@@ -1,10 +1,11 @@
 using System;
+using System.Data.Entity;
+using System.Linq;
 using System.Windows;
 
 
 using Telerik.Windows.Controls;
 using System.Windows.Controls;
-using Telerik.Windows.Data;
 using System.Windows.Threading;
 using NorthStar_DoMain.Data;
 using Lierda.WPFHelper;
@@ -46,16 +47,38 @@ namespace WPF_Scan_Telerik
             LoadMessage();
         }
 
+        /// <summary>
+        /// 设备的不良记录，最新的在前
+        /// </summary>
         private void LoadMessage()
         {
-
-
+            int deviceNo = Convert.ToInt32(deviceNod);
+            error_List.ItemsSource = Apps.db.NS_Error.Where(s => s.ErrorDeviceNo == deviceNo)
+                .OrderByDescending(s => s.CreateDate).ToList()
+                .Select(s => s.CreateDate + "：" + s.ErrorContent).ToList();
         }
 
 
+        /// <summary>
+        /// 设备状态：不跟踪读取，每次显示数据库中的当前值
+        /// </summary>
         private void UseLoad()
         {
-
+            int deviceNo = Convert.ToInt32(deviceNod);
+            var device = Apps.db.NS_Device.AsNoTracking().FirstOrDefault(s => s.DeviceNo == deviceNo);
+            if (device == null)
+                return;
+            lb_IsOnline.Text = device.IsOnline ? "状态：在线" : "状态：离线";
+            lb_QGTemperature.Text = "前盖温度：" + device.QGTemperature;
+            lb_ZZTemperature.Text = "主板温度：" + device.ZZTemperature;
+            lb_JJTemperature.Text = "机箱温度：" + device.JJTemperature;
+            lb_AirPressure.Text = "气压：" + device.AirPressure;
+            lb_InternalTemperature.Text = "内部温度：" + device.InternalTemperature;
+            lb_InternalHumidity.Text = "内部湿度：" + device.InternalHumidity;
+            lb_Focus.Text = "焦距：" + device.Focus;
+            cb_IsDrawer.IsChecked = device.IsDrawer;
+            cb_IsFindAir.IsChecked = device.IsFindAir;
+            lb_CreateDate.Text = "时间：" + device.CreateDate;
         }
 
         private void Button_Click(object sender, System.Windows.RoutedEventArgs e)
