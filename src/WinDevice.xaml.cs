@@ -76,6 +76,7 @@ namespace WPF_Scan_Telerik
                 Apps.db.NS_Device.RemoveRange(db2);
                 if (Apps.db.SaveChanges() > 0)
                 {
+                    newlist.Remove(newlist.FirstOrDefault(s => s.DeviceNo == DeviceNo.ToString()));
                     Apps.Alert("删除成功！");
                 }
             });
