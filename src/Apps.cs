@@ -1,5 +1,6 @@
 using NorthStar_DoMain.Data;
 using System;
+using System.Runtime.Remoting.Messaging;
 using System.Windows.Media.Animation;
 using Telerik.Windows.Controls;
 using System.Windows.Media;
@@ -38,15 +39,17 @@ namespace WPF_Scan_Telerik
         /// <param name="iar"></param>
         public static void Completed(IAsyncResult iar)
         {
+            Exception error = EndRun(iar);
             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
                 Window win = Application.Current.MainWindow;
                 var main = (WinMain)win.Content;
 
                 main.lb_DateTime.Text = "当前时间：" + DateTime.Now.ToString();
-                main.lb_DataStatu.Text = "数据连接状态：完毕";
-                main.lb_DataStatu.Foreground = Brushes.Green;
-
+                main.lb_DataStatu.Text = error == null ? "数据连接状态：完毕" : "数据连接状态：失败";
+                main.lb_DataStatu.Foreground = error == null ? Brushes.Green : Brushes.Red;
+                if (error != null)
+                    Alert(error.Message);
 
             }));
         }
@@ -73,18 +76,41 @@ namespace WPF_Scan_Telerik
         /// <param name="iar"></param>
         public static void CompletedEnd(IAsyncResult iar)
         {
+            Exception error = EndRun(iar);
             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
                 Window win = Application.Current.MainWindow;
                 var main = (WinMain)win.Content;
 
                 main.lb_DateTime.Text = "当前时间：" + DateTime.Now.ToString();
-                main.lb_DataStatu.Text = "数据连接状态：完毕";
-                main.lb_DataStatu.Foreground = Brushes.Green;
+                main.lb_DataStatu.Text = error == null ? "数据连接状态：完毕" : "数据连接状态：失败";
+                main.lb_DataStatu.Foreground = error == null ? Brushes.Green : Brushes.Red;
+                if (error != null)
+                {
+                    Alert(error.Message);
+                    return;
+                }
                 Action action = (Action)iar.AsyncState;
                 action.Invoke();
 
             }));
+        }
+
+        /// <summary>
+        /// 结束异步，返回后台执行时的异常，成功时为 null
+        /// </summary>
+        /// <param name="iar"></param>
+        static Exception EndRun(IAsyncResult iar)
+        {
+            try
+            {
+                ((Action)((AsyncResult)iar).AsyncDelegate).EndInvoke(iar);
+                return null;
+            }
+            catch (Exception ex)
+            {
+                return ex;
+            }
         }
 
         /// <summary>

@@ -34,8 +34,13 @@ namespace WPF_Scan_Telerik
                 Apps.Alert("请输入密码！");
                 return;
             }
+            if (!int.TryParse(tb_AccountNo.Text, out int accountNo))
+            {
+                Apps.Alert("请输入正确的工号！");
+                return;
+            }
             NS_Account acc = new NS_Account();
-            acc.AccountNo = Convert.ToInt32(tb_AccountNo.Text);
+            acc.AccountNo = accountNo;
             acc.CreateDate = DateTime.Now;
             acc.UserName = tb_UserName.Text;
             acc.Password = tb_Password.Text;

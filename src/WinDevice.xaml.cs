@@ -28,7 +28,11 @@ namespace WPF_Scan_Telerik
             GridView.ItemsSource = newlist;
             Apps.RunAsyncData(() =>
             {
-                var decList = Apps.db.NS_DevicePermission.ToArray();
+                // The background load reads through its own context, so Apps.db stays on the UI
+                // thread.
+                NS_DevicePermission[] decList;
+                using (var db = new OBTARA_NorthStarEntities())
+                    decList = db.NS_DevicePermission.ToArray();
                 var group = decList.GroupBy(s => s.DeviceNo);
                 foreach(var temp in group)
                 {
@@ -55,7 +59,8 @@ namespace WPF_Scan_Telerik
                 if (db != null)
                 {
                     Apps.db.NS_DevicePermission.Remove(db);
-                    newlist.FirstOrDefault(s => s.DeviceNo == db.DeviceNo.ToString()).Details.Remove(db);
+                    var details = newlist.FirstOrDefault(s => s.DeviceNo == db.DeviceNo.ToString()).Details;
+                    details.Remove(details.FirstOrDefault(s => s.ID == ID));
                     if (Apps.db.SaveChanges() > 0)
                     {
                         Apps.Alert("删除成功！");

@@ -39,14 +39,23 @@ namespace WPF_Scan_Telerik
 
             tb_AddDate.Text = DateTime.Now.ToString();//记录日期
             if(DeviceNo!=0) {
-                tb_OrderNo.IsReadOnly = false;
+                tb_OrderNo.IsReadOnly = true;
                 tb_OrderNo.Text = DeviceNo.ToString();
             }
         }
 
         private void RadButton_Click(object sender, RoutedEventArgs e)
         {
-            DeviceNo = Convert.ToInt32(tb_OrderNo.Text);
+            if (!int.TryParse(tb_OrderNo.Text, out DeviceNo))
+            {
+                Apps.Alert("请输入正确的平板编号！");
+                return;
+            }
+            if (cb_StepNodeID.SelectedItem == null)
+            {
+                Apps.Alert("请选择工序！");
+                return;
+            }
             int sum = Apps.db.NS_DevicePermission.Where(s => s.DeviceNo == DeviceNo&&s.StepTypeID== TypeID&&s.StepID== StepNodeID).Count();
             if (sum == 0)
             {

@@ -78,7 +78,7 @@ namespace WPF_Scan_Telerik
         {
             Label tb = (Label)sender;
             WinViewData win = new WinViewData(tb.ToolTip.ToString());
-            this.Owner = win;
+            win.Owner = this;
             win.ShowDialog();
         }
 

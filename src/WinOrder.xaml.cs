@@ -29,8 +29,10 @@ namespace WPF_Scan_Telerik
             Apps.RunAsyncData(() =>
             {
                 // Newest order numbers first; the grid, delete and dispatch all work on this one
-                // collection.
-                list = new ObservableCollection<NS_Orders>(Apps.db.NS_Orders.OrderByDescending(s => s.OrderNo).ToList());
+                // collection. The background load reads through its own context, so Apps.db stays
+                // on the UI thread.
+                using (var db = new OBTARA_NorthStarEntities())
+                    list = new ObservableCollection<NS_Orders>(db.NS_Orders.OrderByDescending(s => s.OrderNo).ToList());
             }, () =>
             {
                 GridView.ItemsSource = list;
@@ -66,9 +68,9 @@ namespace WPF_Scan_Telerik
 
                 // 删除订单
                 var tab_Orders = Apps.db.NS_Orders.FirstOrDefault(s => s.OrderNo == ID);
-                // If no order matches, FirstOrDefault yields null and this Remove call receives
-                // null.
-                Apps.db.NS_Orders.Remove(tab_Orders);
+                // An order that is already gone is skipped.
+                if (tab_Orders != null)
+                    Apps.db.NS_Orders.Remove(tab_Orders);
 
                 // 删除对应的不良数据
                 var tab_Error = Apps.db.NS_Error.Where(s => s.ErrorOrderNo == ID);
@@ -79,8 +81,11 @@ namespace WPF_Scan_Telerik
                 // stays consistent with the database.
                 if (Apps.db.SaveChanges() > 0)
                 {
-                    list.Remove(list.FirstOrDefault(s => s.OrderNo == ID));
-                   
+                    var order = list.FirstOrDefault(s => s.OrderNo == ID);
+                    list.Remove(order);
+                    // After a date query the grid shows its own collection, so the row goes from
+                    // it too.
+                    ((ObservableCollection<NS_Orders>)GridView.ItemsSource).Remove(order);
                     Apps.Alert("删除成功！");
                 }
             });
@@ -93,8 +98,12 @@ namespace WPF_Scan_Telerik
             RadButton btn = (RadButton)sender;
 
             string ID = btn.Uid.ToString();
-            // If no order matches, model is null and the status check below fails.
             var model = Apps.db.NS_Orders.FirstOrDefault(s => s.OrderNo == ID);
+            if (model == null)
+            {
+                Apps.Alert("订单不存在！");
+                return;
+            }
 
             if (!model.OrderReleaesStatus)
             {
@@ -234,7 +243,7 @@ namespace WPF_Scan_Telerik
 
             // Filters the loaded list in memory, both ends inclusive; an end date at midnight
             // leaves out later times on that day.
-            GridView.ItemsSource = list.Where(s => s.OrderStartDate >= dp_start.SelectedDate && s.OrderStartDate <= dp_end.SelectedDate).ToList();
+            GridView.ItemsSource = new ObservableCollection<NS_Orders>(list.Where(s => s.OrderStartDate >= dp_start.SelectedDate && s.OrderStartDate <= dp_end.SelectedDate));
 
         }
         /// <summary>

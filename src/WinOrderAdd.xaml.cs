@@ -50,9 +50,8 @@ namespace WPF_Scan_Telerik
             }
 
 
-            // Tests the search text, so a typed name without a selected item passes and the
-            // previous sub-type ID is kept.
-            if (cb_StepNodeID.SearchText == "")
+            // A sub-type must be picked from the list; typed text alone selects nothing.
+            if (cb_StepNodeID.SelectedItem == null)
             {
                 Apps.Alert("子类别不允许为空！");
                 return;
@@ -60,6 +59,11 @@ namespace WPF_Scan_Telerik
             else if (tb_Quantity.Text == "" || tb_Quantity.Text == "0")
             {
                 Apps.Alert("订单数量不能为空或者0！");
+                return;
+            }
+            if (!int.TryParse(tb_Quantity.Text, out int quantity))
+            {
+                Apps.Alert("请输入正确的订单数量！");
                 return;
             }
             if (tb_OrderNo.Text == "" || tb_OrderNo.Text == "0")
@@ -79,8 +83,8 @@ namespace WPF_Scan_Telerik
                     OrderNo = tb_OrderNo.Text,
                     OrderReleaesStatus = false,
                     ProducedQty = 0,
-                    Quantity = Convert.ToInt32(tb_Quantity.Text),
-                    RemainingQty = Convert.ToInt32(tb_Quantity.Text),
+                    Quantity = quantity,
+                    RemainingQty = quantity,
                     StepNodeID = StepNodeID,
                     StepTypeID = TypeID, 
                     StepNodeName = StepNodeName, 
@@ -103,8 +107,8 @@ namespace WPF_Scan_Telerik
                 TypeID = model.ID;
                 TypeName = model.StepName;
                 var list = Apps.db.NS_StepType.Where(s => s.StepNodeID == model.ID).ToArray();
-                // Clears the child search text, so a sub-type left over from the previous parent
-                // fails the check before adding.
+                // Clears the child search text; the new list leaves no sub-type selected, so one
+                // left over from the previous parent fails the check before adding.
                 cb_StepNodeID.SearchText = "";
                 cb_StepNodeID.ItemsSource = list;
             }

@@ -29,8 +29,16 @@ namespace WPF_Scan_Telerik
             // dispatched add runs.
             Apps.RunAsyncData(() =>
             {
-                List<NorthStar_DoMain.Data.View_AccountParent> AccountParent = Apps.db.View_AccountParent.ToList();
-                foreach (var temp in Apps.db.NS_Account.ToArray())
+                // The background load reads through its own context, so Apps.db stays on the UI
+                // thread.
+                List<NorthStar_DoMain.Data.View_AccountParent> AccountParent;
+                NorthStar_DoMain.Data.NS_Account[] Accounts;
+                using (var db = new NorthStar_DoMain.Data.OBTARA_NorthStarEntities())
+                {
+                    AccountParent = db.View_AccountParent.ToList();
+                    Accounts = db.NS_Account.ToArray();
+                }
+                foreach (var temp in Accounts)
                 {
                     ObservableCollection<NorthStar_DoMain.Data.View_AccountParent> Details = new ObservableCollection<NorthStar_DoMain.Data.View_AccountParent>();
                     // Detail rows for one account come from the view list fetched once above, so

@@ -26,6 +26,13 @@ namespace WPF_Scan_Telerik
 
         private void RadButton_Click(object sender, RoutedEventArgs e)
         {
+            // A new type reloads the step list and clears its selection, so a step of the previous
+            // type is never paired with it.
+            if (cb_SelectStep.SelectedItem == null)
+            {
+                Apps.Alert("请选择工序！");
+                return;
+            }
             // Duplicate check: an account may hold a given type and step pair only once.
             int i = Apps.db.NS_AccountParent.Where(s => s.AccountNo == view_AccountParent.AccountNo && s.StepStypeID == TypeID && s.StepID == StepID).Count();
             if (i == 0)

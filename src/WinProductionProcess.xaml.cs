@@ -51,10 +51,12 @@ namespace WPF_Scan_Telerik
             TypeID = Model.ID;
             TypeName = Model.StepName;
 
-            // The steps are queried off the UI thread, and the grid is only updated through the
-            // dispatcher.
+            // The steps are queried off the UI thread through their own context, so Apps.db stays
+            // on the UI thread, and the grid is only updated through the dispatcher.
             Apps.RunAsyncData(() => {
-                var list = Apps.db.Set<NS_Step>().Where(s => s.StepTypeID == TypeID).OrderBy(s => s.StepID).ToArray(); ;
+                NS_Step[] list;
+                using (var db = new OBTARA_NorthStarEntities())
+                    list = db.Set<NS_Step>().Where(s => s.StepTypeID == TypeID).OrderBy(s => s.StepID).ToArray(); ;
                 GridView.Dispatcher.BeginInvoke(new Action(() => {
                     Selectlist = new ObservableCollection<NS_Step>(list);
                     GridView.ItemsSource = Selectlist;
@@ -113,6 +115,15 @@ namespace WPF_Scan_Telerik
                 // Account links for later steps shift down by one, in the same way as the steps.
                 var NS_AccountParent = Apps.db.NS_AccountParent.Where(s => s.StepStypeID == Model.StepTypeID && s.StepID > Model.StepID).ToList();
                 NS_AccountParent.ForEach(model =>
+                {
+                    model.StepID = model.StepID - 1;
+                });
+                // Error and info rows for later steps shift down by one as well.
+                Apps.db.NS_Error.Where(s => s.ErrorStepTypeID == Model.StepTypeID && s.ErrorStepID > Model.StepID).ToList().ForEach(model =>
+                {
+                    model.ErrorStepID = model.ErrorStepID - 1;
+                });
+                Apps.db.NS_Info.Where(s => s.StepTypeID == Model.StepTypeID && s.StepID > Model.StepID).ToList().ForEach(model =>
                 {
                     model.StepID = model.StepID - 1;
                 });

@@ -47,8 +47,12 @@ namespace WPF_Scan_Telerik
             {
                 sql = @"select StepTypeID,StepTypeName,StepID,StepName,OperateUser,(select UserName from NS_Account where NS_Account.AccountNo=NS_Operate.OperateUser) as OperateUserName,count(OperateUser) as Counts from [dbo].[NS_Operate] where " +
                      " OperateEndDate is not null and OperateStartDate>=@p0 and OperateEndDate<=@p1 and OperateUser=@p2 group by StepTypeID,StepTypeName,StepID,StepName,OperateUser";
-                // This assumes the text came from picking an account; typed text with nothing
-                // selected leaves SelectedItem null.
+                // The worker must be picked from the list; typed text alone selects nothing.
+                if (tb_searchText.SelectedItem == null)
+                {
+                    Apps.Alert("请从列表中选择员工！");
+                    return;
+                }
                 parameters.Add(((NS_Account)tb_searchText.SelectedItem).AccountNo.ToString());
             }
             // Query results are copied into new objects so StepTime can be added, because the SQL
@@ -87,9 +91,11 @@ namespace WPF_Scan_Telerik
                 // one, and the last query reads the text at the moment it runs.
                 if (!IsSearchBusy)
                 {
+                    // Set here on the UI thread, before the task starts, so the next keystroke
+                    // already sees it.
+                    IsSearchBusy = true;
                     Task.Run(async () =>
                     {
-                        IsSearchBusy = true;
                         // Waits 250 ms so a burst of typing leads to one lookup.
                         await Task.Delay(250);
                         // The query touches the control and the shared context, so it has to run

@@ -25,8 +25,11 @@ namespace WPF_Scan_Telerik
         {
             Apps.RunAsyncData(new Action(() => {
                 // ToArray runs the query here, so the grid gets a loaded snapshot of all accounts,
-                // not a live query.
-                var tempList = Apps.db.NS_Account.ToArray();
+                // not a live query. It reads through its own context, so Apps.db stays on the UI
+                // thread.
+                NS_Account[] tempList;
+                using (var db = new OBTARA_NorthStarEntities())
+                    tempList = db.NS_Account.ToArray();
                 this.list = new ObservableCollection<NS_Account>(tempList);
 
                 // ItemsSource is set through the grid's dispatcher so the assignment runs on the
@@ -55,7 +58,7 @@ namespace WPF_Scan_Telerik
                 if (Apps.db.SaveChanges()>0)
                 {
                     // Removing from the bound collection updates the grid without a reload.
-                    this.list.Remove(account);
+                    this.list.Remove(this.list.FirstOrDefault(s => s.AccountNo == AccoundNo));
                     Apps.Alert("删除成功！");
                 }
                 else

@@ -28,6 +28,8 @@ namespace WPF_Scan_Telerik
             dispatcherTimer = new DispatcherTimer();
             dispatcherTimer.Interval = new TimeSpan(0, 0, 3);
             dispatcherTimer.Tick += DispatcherTimer_Tick;
+            // Stopped when the window closes, so a closed window no longer polls.
+            this.Closed += (s, e) => dispatcherTimer.Stop();
 
             this.deviceNod = DeviceNo;
             InitializeComponent();

@@ -33,22 +33,26 @@ namespace WPF_Scan_Telerik
 
         private void RadWindow_Loaded(object sender, RoutedEventArgs e)
         {
+            // 后台线程用自己的上下文，Apps.db 只在界面线程上使用
             Apps.RunAsyncData(() =>
             {
-                var barcodes = orderNo == null
-                    ? Apps.db.NS_Barcode.Where(s => s.ProductionEndDate == null).Select(s => s.Barcode)
-                    : Apps.db.NS_Barcode.Where(s => s.OrderNo == orderNo).Select(s => s.Barcode);
-                list = Apps.db.NS_Operate.Where(s => barcodes.Contains(s.Barcode))
-                    .GroupBy(s => new { s.StepTypeID, s.StepTypeName, s.StepID, s.StepName })
-                    .OrderBy(g => g.Key.StepTypeID).ThenBy(g => g.Key.StepID)
-                    .Select(g => new
-                    {
-                        g.Key.StepTypeName,
-                        g.Key.StepID,
-                        g.Key.StepName,
-                        Finished = g.Count(s => s.OperateEndDate != null),
-                        Unfinished = g.Count(s => s.OperateEndDate == null)
-                    }).ToList();
+                using (var db = new OBTARA_NorthStarEntities())
+                {
+                    var barcodes = orderNo == null
+                        ? db.NS_Barcode.Where(s => s.ProductionEndDate == null).Select(s => s.Barcode)
+                        : db.NS_Barcode.Where(s => s.OrderNo == orderNo).Select(s => s.Barcode);
+                    list = db.NS_Operate.Where(s => barcodes.Contains(s.Barcode))
+                        .GroupBy(s => new { s.StepTypeID, s.StepTypeName, s.StepID, s.StepName })
+                        .OrderBy(g => g.Key.StepTypeID).ThenBy(g => g.Key.StepID)
+                        .Select(g => new
+                        {
+                            g.Key.StepTypeName,
+                            g.Key.StepID,
+                            g.Key.StepName,
+                            Finished = g.Count(s => s.OperateEndDate != null),
+                            Unfinished = g.Count(s => s.OperateEndDate == null)
+                        }).ToList();
+                }
             }, () =>
             {
                 GridView.ItemsSource = list;
