@@ -2,8 +2,6 @@ using NorthStar_DoMain.Data;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Collections.Generic;
-using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
@@ -29,23 +27,23 @@ namespace WPF_Scan_Telerik
 			OBTARA_NorthStarEntities db = new OBTARA_NorthStarEntities();
 			var data = db.View_Remaining.Where(s => Permission.Contains(s.permission)).ToList();
 			var Operates = db.View_Operate.Where(s => s.OperateStartDate == null || s.OperateEndDate == null).ToList();
-			View_Remaining[] lat2 = new View_Remaining[data.Count];
-			data.CopyTo(lat2);
-			foreach (View_Remaining temp in lat2)
+			View_Remaining[] dataCopy = new View_Remaining[data.Count];
+			data.CopyTo(dataCopy);
+			foreach (View_Remaining temp in dataCopy)
 			{
-				string barcode = temp.Barcode.ToString().Remove(temp.Barcode.IndexOf('_'));
+				string barcode = temp.Barcode.Remove(temp.Barcode.IndexOf('_'));
 				if (temp.IsCheckBefore)
 				{
-					int Cou = Operates.Where(s => s.Barcode == barcode && s.StepID < temp.StepID && (s.OperateEndDate == null || s.OperateStartDate == null || s.OperateUser == null)).Count();
-					if (Cou != 0)
+					int count = Operates.Where(s => s.Barcode == barcode && s.StepID < temp.StepID && (s.OperateEndDate == null || s.OperateStartDate == null || s.OperateUser == null)).Count();
+					if (count != 0)
 					{
 						data.RemoveAll(s => s.ID == temp.ID);
 					}
 				}
 				else
 				{
-					int Cou = Operates.Where(s => s.Barcode == barcode && s.StepID < 5 && (s.OperateEndDate == null || s.OperateStartDate == null || s.OperateUser == null)).Count();
-					if (Cou != 0)
+					int count = Operates.Where(s => s.Barcode == barcode && s.StepID < 5 && (s.OperateEndDate == null || s.OperateStartDate == null || s.OperateUser == null)).Count();
+					if (count != 0)
 					{
 						data.RemoveAll(s => s.ID == temp.ID);
 					}
@@ -64,10 +62,10 @@ namespace WPF_Scan_Telerik
             string appFilePath = AppDomain.CurrentDomain.BaseDirectory + "/App.db";
             if (System.IO.File.Exists(appFilePath))
             {
-                System.IO.StreamReader msr = new System.IO.StreamReader(appFilePath);
-                this.tb_account.Text = msr.ReadLine();
-                this.tb_password.Password = UnprotectPassword(msr.ReadLine());
-                msr.Close();
+                System.IO.StreamReader reader = new System.IO.StreamReader(appFilePath);
+                this.tb_account.Text = reader.ReadLine();
+                this.tb_password.Password = UnprotectPassword(reader.ReadLine());
+                reader.Close();
                 this.cb_check.IsChecked = true;
             }
         }
