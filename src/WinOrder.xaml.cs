@@ -51,7 +51,7 @@ namespace WPF_Scan_Telerik
 
             // The order number travels on the button's Uid, so each row's button must have its Uid
             // bound to OrderNo.
-            string ID = btn.Uid.ToString();
+            string ID = btn.Uid;
 
             Apps.Confirm("确定要删除这个订单[" + ID + "]吗？\r\n 注意：删除后所有相关数据都将被清楚？", () =>
             {
@@ -97,7 +97,7 @@ namespace WPF_Scan_Telerik
         {
             RadButton btn = (RadButton)sender;
 
-            string ID = btn.Uid.ToString();
+            string ID = btn.Uid;
             var model = Apps.db.NS_Orders.FirstOrDefault(s => s.OrderNo == ID);
             if (model == null)
             {
@@ -154,7 +154,7 @@ namespace WPF_Scan_Telerik
                             // Keeps the grid copy in line with the saved status, so a second click
                             // is refused without reloading.
                             list.FirstOrDefault(s => s.OrderNo == ID).OrderReleaesStatus = true;
-                            Apps.Alert($"已成功派发({i.ToString()})单！");
+                            Apps.Alert($"已成功派发({i})单！");
                         }
                         else
                         {
@@ -186,7 +186,7 @@ namespace WPF_Scan_Telerik
         {
             RadButton btn = (RadButton)sender;
 
-            string ID = btn.Uid.ToString();
+            string ID = btn.Uid;
 
             WinWorkProduction win_work = new WinWorkProduction(ID);
             win_work.Owner = this;

@@ -65,7 +65,7 @@ namespace WPF_Scan_Telerik
 
         private void RadButton_Click(object sender, RoutedEventArgs e)
         {
-            var UI = (Telerik.Windows.Controls.RadButton)sender;
+            var UI = (RadButton)sender;
             // Uid holds the ID of the permission row, bound in the detail template.
             int ID = Convert.ToInt32(UI.Uid);
             Apps.Confirm("确定要删除权限吗？", () =>
@@ -92,7 +92,7 @@ namespace WPF_Scan_Telerik
 
         private void RadButton_Click_1(object sender, RoutedEventArgs e)
         {
-            var UI = (Telerik.Windows.Controls.RadButton)sender;
+            var UI = (RadButton)sender;
             // Uid holds the account number of the row whose add button was clicked.
             int AccountNo =Convert.ToInt32(UI.Uid);
             var view_AccountParent = list.FirstOrDefault(s => s.AccountNo == AccountNo);

@@ -45,7 +45,7 @@ namespace WPF_Scan_Telerik
                     StepID = StepID,
                     AccountNo = view_AccountParent.AccountNo,
                     AddTime = DateTime.Now
-                }); ;
+                });
                 if (Apps.db.SaveChanges() > 0)
                 {
                     // The view row is built by hand from the selected names instead of re-reading
@@ -98,7 +98,7 @@ namespace WPF_Scan_Telerik
             tb_UserName.Text = view_AccountParent.UserName;
             tb_AddDate.Text = DateTime.Now.ToString();
             // Only step types whose StepNodeID is 0 are offered in the type list.
-            cb_SelectType.ItemsSource = Apps.db.NS_StepType.Where(s => s.StepNodeID == 0).ToList(); ;
+            cb_SelectType.ItemsSource = Apps.db.NS_StepType.Where(s => s.StepNodeID == 0).ToList();
         }
     }
 }

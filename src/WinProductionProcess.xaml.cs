@@ -56,7 +56,7 @@ namespace WPF_Scan_Telerik
             Apps.RunAsyncData(() => {
                 NS_Step[] list;
                 using (var db = new OBTARA_NorthStarEntities())
-                    list = db.Set<NS_Step>().Where(s => s.StepTypeID == TypeID).OrderBy(s => s.StepID).ToArray(); ;
+                    list = db.Set<NS_Step>().Where(s => s.StepTypeID == TypeID).OrderBy(s => s.StepID).ToArray();
                 GridView.Dispatcher.BeginInvoke(new Action(() => {
                     Selectlist = new ObservableCollection<NS_Step>(list);
                     GridView.ItemsSource = Selectlist;
