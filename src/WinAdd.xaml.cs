@@ -49,7 +49,7 @@ namespace WPF_Scan_Telerik
             int sum = Apps.db.NS_Account.Where(s => s.AccountNo == acc.AccountNo).Count();
             if (sum == 0)
             {
-                var dad = Apps.db.NS_Account.Add(acc);
+                Apps.db.NS_Account.Add(acc);
                 if(Apps.db.SaveChanges()>0)
                 {
                     Apps.Alert("添加成功！");

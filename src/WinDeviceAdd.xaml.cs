@@ -59,11 +59,11 @@ namespace WPF_Scan_Telerik
             int sum = Apps.db.NS_DevicePermission.Where(s => s.DeviceNo == DeviceNo&&s.StepTypeID== TypeID&&s.StepID== StepNodeID).Count();
             if (sum == 0)
             {
-               var dad= Apps.db.NS_DevicePermission.Add(new NS_DevicePermission {DeviceNo=  DeviceNo, StepTypeID=TypeID,StepID= StepNodeID,StepName= StepNodeName,StepTypeName=TypeName });
+               var permission= Apps.db.NS_DevicePermission.Add(new NS_DevicePermission {DeviceNo=  DeviceNo, StepTypeID=TypeID,StepID= StepNodeID,StepName= StepNodeName,StepTypeName=TypeName });
                 if (Apps.db.SaveChanges() > 0)
                 {
                     if(list!=null)
-                    list.Add(dad);
+                    list.Add(permission);
                     Apps.Alert("平板工序添加成功！");
                 }
             }

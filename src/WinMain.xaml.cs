@@ -76,8 +76,8 @@ namespace WPF_Scan_Telerik
 
         private void Label_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            Label tb = (Label)sender;
-            WinViewData win = new WinViewData(tb.ToolTip.ToString());
+            Label label = (Label)sender;
+            WinViewData win = new WinViewData(label.ToolTip.ToString());
             win.Owner = this;
             win.ShowDialog();
         }

@@ -65,9 +65,9 @@ namespace WPF_Scan_Telerik
 
         private void RadButton_Click(object sender, RoutedEventArgs e)
         {
-            var UI = (RadButton)sender;
+            var button = (RadButton)sender;
             // Uid holds the ID of the permission row, bound in the detail template.
-            int ID = Convert.ToInt32(UI.Uid);
+            int ID = Convert.ToInt32(button.Uid);
             Apps.Confirm("确定要删除权限吗？", () =>
             {
                 var model = Apps.db.NS_AccountParent.FirstOrDefault(s => s.ID == ID);
@@ -92,9 +92,9 @@ namespace WPF_Scan_Telerik
 
         private void RadButton_Click_1(object sender, RoutedEventArgs e)
         {
-            var UI = (RadButton)sender;
+            var button = (RadButton)sender;
             // Uid holds the account number of the row whose add button was clicked.
-            int AccountNo =Convert.ToInt32(UI.Uid);
+            int AccountNo =Convert.ToInt32(button.Uid);
             var view_AccountParent = list.FirstOrDefault(s => s.AccountNo == AccountNo);
             // The add window gets the same object the grid shows, so a permission it adds appears
             // in the expanded details at once.

@@ -52,9 +52,7 @@ namespace WPF_Scan_Telerik {
                         list.ForEach(model => {
                             NS_Operate mo = new NS_Operate();
                             //根据id后一道工序查
-                            var sss = id + 1;
-                            var aaa = model.Barcode;
-                            var modelNs_Operate = Apps.db.NS_Operate.Where(s => s.Barcode == aaa && s.StepTypeID == TypeID && s.StepID == sss).FirstOrDefault();
+                            var modelNs_Operate = Apps.db.NS_Operate.Where(s => s.Barcode == model.Barcode && s.StepTypeID == TypeID && s.StepID == id + 1).FirstOrDefault();
                             // If the barcode already finished the following step (id + 1), the new
                             // step is recorded as done with zero duration so it does not block the
                             // barcode; otherwise the row is left without dates, as pending work.

@@ -49,11 +49,11 @@ namespace WPF_Scan_Telerik {
             if (Apps.db.SaveChanges() > 0) {
                 // The list is rebuilt from a copy and the edited entity is appended last, so
                 // observers see a full reset and the edited step ends up at the end.
-                NS_Step[] T = new NS_Step[List.Count];
+                NS_Step[] steps = new NS_Step[List.Count];
                 List.Remove(Model);
-                List.CopyTo(T, 0);
+                List.CopyTo(steps, 0);
                 List.Clear();
-                foreach (var item in T) {
+                foreach (var item in steps) {
                     List.Add(item);
                 }
                 List.Add(NewModel);

@@ -45,20 +45,20 @@ namespace WPF_Scan_Telerik
             RadButton button = (RadButton)sender;
             // Uid holds the row's AccountNo from the cell template binding; non-numeric text makes
             // Convert.ToInt32 throw.
-            int AccoundNo = Convert.ToInt32(button.Uid);
+            int accountNo = Convert.ToInt32(button.Uid);
             Apps.Confirm("确定要删除员工：["+ button.Uid + "]吗？\r\n注意：删除此员工后权限也将删除？", new Action(()=> {
                 //实现删除代码
-                NS_Account account = Apps.db.NS_Account.FirstOrDefault(s=>s.AccountNo == AccoundNo);
+                NS_Account account = Apps.db.NS_Account.FirstOrDefault(s=>s.AccountNo == accountNo);
                 // The account's permission rows are removed in the same SaveChanges call as the
                 // account.
-                var ap = Apps.db.NS_AccountParent.Where(s=>s.AccountNo == AccoundNo);
+                var ap = Apps.db.NS_AccountParent.Where(s=>s.AccountNo == accountNo);
                 Apps.db.NS_Account.Remove(account);
                 Apps.db.NS_AccountParent.RemoveRange(ap);
                 // A result of zero means nothing was written, and the grid keeps the row.
                 if (Apps.db.SaveChanges()>0)
                 {
                     // Removing from the bound collection updates the grid without a reload.
-                    this.list.Remove(this.list.FirstOrDefault(s => s.AccountNo == AccoundNo));
+                    this.list.Remove(this.list.FirstOrDefault(s => s.AccountNo == accountNo));
                     Apps.Alert("删除成功！");
                 }
                 else

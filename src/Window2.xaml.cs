@@ -24,7 +24,7 @@ namespace WPF_Scan_Telerik
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-                aaa(() =>
+                RunInBackground(() =>
                 {
                     throw new InvalidOperationException("Something has gone wrong.");
                 });
@@ -34,9 +34,9 @@ namespace WPF_Scan_Telerik
         /// Runs the delegate on a thread-pool thread, so an exception thrown inside it does not
         /// reach the UI thread here.
         /// </summary>
-        public void aaa(Action aaa)
+        public void RunInBackground(Action action)
         {
-            aaa.BeginInvoke(null, null);
+            action.BeginInvoke(null, null);
         }
 
     }
