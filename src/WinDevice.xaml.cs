@@ -30,14 +30,14 @@ namespace WPF_Scan_Telerik
             {
                 // The background load reads through its own context, so Apps.db stays on the UI
                 // thread.
-                NS_DevicePermission[] decList;
+                NS_DevicePermission[] permissionList;
                 using (var db = new OBTARA_NorthStarEntities())
-                    decList = db.NS_DevicePermission.ToArray();
-                var group = decList.GroupBy(s => s.DeviceNo);
+                    permissionList = db.NS_DevicePermission.ToArray();
+                var group = permissionList.GroupBy(s => s.DeviceNo);
                 foreach(var temp in group)
                 {
-                    var model = decList.FirstOrDefault(s => s.DeviceNo == temp.Key);
-                    var details = new ObservableCollection<NS_DevicePermission>(decList.Where(s => s.DeviceNo == model.DeviceNo).ToArray());
+                    var model = permissionList.FirstOrDefault(s => s.DeviceNo == temp.Key);
+                    var details = new ObservableCollection<NS_DevicePermission>(permissionList.Where(s => s.DeviceNo == model.DeviceNo).ToArray());
                     GridView.Dispatcher.BeginInvoke(new Action(() =>
                     {
                         newlist.Add(new Model.DevicePermission { ID = model.ID, DeviceNo = model.DeviceNo.ToString(), Details= details });
@@ -55,11 +55,11 @@ namespace WPF_Scan_Telerik
             Apps.Confirm("确定要删除这个工序吗？",()=> {
                 var me = ((RadButton)sender);
                 int ID = Convert.ToInt32(me.Uid);
-                var db = Apps.db.NS_DevicePermission.FirstOrDefault(s => s.ID == ID);
-                if (db != null)
+                var permission = Apps.db.NS_DevicePermission.FirstOrDefault(s => s.ID == ID);
+                if (permission != null)
                 {
-                    Apps.db.NS_DevicePermission.Remove(db);
-                    var details = newlist.FirstOrDefault(s => s.DeviceNo == db.DeviceNo.ToString()).Details;
+                    Apps.db.NS_DevicePermission.Remove(permission);
+                    var details = newlist.FirstOrDefault(s => s.DeviceNo == permission.DeviceNo.ToString()).Details;
                     details.Remove(details.FirstOrDefault(s => s.ID == ID));
                     if (Apps.db.SaveChanges() > 0)
                     {
@@ -75,10 +75,10 @@ namespace WPF_Scan_Telerik
             Apps.Confirm("确定要删除这个平板数据吗？", () => {
                 var me = ((RadButton)sender);
                 int DeviceNo = Convert.ToInt32(me.Uid);
-                var db = Apps.db.NS_DevicePermission.Where(s => s.DeviceNo == DeviceNo);
-                Apps.db.NS_DevicePermission.RemoveRange(db);
-                var db2 = Apps.db.NS_Device.Where(s => s.DeviceNo == DeviceNo);
-                Apps.db.NS_Device.RemoveRange(db2);
+                var permissions = Apps.db.NS_DevicePermission.Where(s => s.DeviceNo == DeviceNo);
+                Apps.db.NS_DevicePermission.RemoveRange(permissions);
+                var devices = Apps.db.NS_Device.Where(s => s.DeviceNo == DeviceNo);
+                Apps.db.NS_Device.RemoveRange(devices);
                 if (Apps.db.SaveChanges() > 0)
                 {
                     newlist.Remove(newlist.FirstOrDefault(s => s.DeviceNo == DeviceNo.ToString()));

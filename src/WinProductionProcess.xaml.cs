@@ -71,13 +71,12 @@ namespace WPF_Scan_Telerik
         {
             Apps.Confirm("确定要删除流程吗？\r\n 注意：将删除[工序]、[流程记录]、[平板权限]", new Action(() =>
             {
-                var _sen = (RadButton)sender;
-                var id = Convert.ToInt32(_sen.Uid);
+                var button = (RadButton)sender;
+                var id = Convert.ToInt32(button.Uid);
                 var Model = Apps.db.NS_Step.FirstOrDefault(s => s.ID == id);
 
                 Apps.db.NS_Step.Remove(Model);
-                var SelectDeceiveList = Apps.db.NS_DevicePermission.Where(s => s.StepTypeID == Model.StepTypeID).ToList();
-                var SelectAccParnetList = Apps.db.NS_AccountParent.Where(s => s.StepStypeID == Model.StepTypeID).ToList();
+                var SelectDeviceList = Apps.db.NS_DevicePermission.Where(s => s.StepTypeID == Model.StepTypeID).ToList();
                 //修改 
                 List<NS_Step> stepList = Apps.db.NS_Step.Where(s => s.StepTypeID == Model.StepTypeID).OrderBy(s => s.StepID).ToList();
                 // The database query still returns the step removed above, because nothing is
@@ -91,21 +90,21 @@ namespace WPF_Scan_Telerik
                     temp.StepID -= 1;
                 });
 
-                var NS_Operate = Apps.db.NS_Operate.Where(s => s.StepTypeID == Model.StepTypeID && s.StepID == Model.StepID).ToList();
-                if (NS_Operate.Count != 0)
-                    Apps.db.NS_Operate.RemoveRange(NS_Operate);
+                var operateList = Apps.db.NS_Operate.Where(s => s.StepTypeID == Model.StepTypeID && s.StepID == Model.StepID).ToList();
+                if (operateList.Count != 0)
+                    Apps.db.NS_Operate.RemoveRange(operateList);
 
                 // For each deleted operate record, the same barcode's records at later steps shift
                 // down by one so they follow the new numbering.
-                NS_Operate.ForEach(model =>
+                operateList.ForEach(model =>
                 {
-                    var _list2 = Apps.db.NS_Operate.Where(s => s.Barcode == model.Barcode && s.StepID > model.StepID).ToList();
-                    _list2.Remove(model);
-                    _list2.ForEach(l2model => { l2model.StepID = l2model.StepID - 1; });
+                    var laterOperates = Apps.db.NS_Operate.Where(s => s.Barcode == model.Barcode && s.StepID > model.StepID).ToList();
+                    laterOperates.Remove(model);
+                    laterOperates.ForEach(laterOperate => { laterOperate.StepID = laterOperate.StepID - 1; });
                 });
-                var op = Apps.db.NS_DevicePermission.Where(s => s.StepTypeID == Model.StepTypeID && s.StepID == Model.StepID);
-                if (op.Count() != 0)
-                    Apps.db.NS_DevicePermission.RemoveRange(op);
+                var devicePermissions = Apps.db.NS_DevicePermission.Where(s => s.StepTypeID == Model.StepTypeID && s.StepID == Model.StepID);
+                if (devicePermissions.Count() != 0)
+                    Apps.db.NS_DevicePermission.RemoveRange(devicePermissions);
 
                 var parentlist = Apps.db.NS_AccountParent.Where(s => s.StepStypeID == Model.StepTypeID && s.StepID == Model.StepID);
                 if (parentlist.Count() != 0)
@@ -113,8 +112,8 @@ namespace WPF_Scan_Telerik
 
 
                 // Account links for later steps shift down by one, in the same way as the steps.
-                var NS_AccountParent = Apps.db.NS_AccountParent.Where(s => s.StepStypeID == Model.StepTypeID && s.StepID > Model.StepID).ToList();
-                NS_AccountParent.ForEach(model =>
+                var laterAccountParents = Apps.db.NS_AccountParent.Where(s => s.StepStypeID == Model.StepTypeID && s.StepID > Model.StepID).ToList();
+                laterAccountParents.ForEach(model =>
                 {
                     model.StepID = model.StepID - 1;
                 });
@@ -130,8 +129,8 @@ namespace WPF_Scan_Telerik
 
 
 
-                var NS_Device = SelectDeceiveList.Where(s => s.StepTypeID == Model.StepTypeID && s.StepID > Model.StepID).ToList();
-                NS_Device.ForEach(dpmodel =>
+                var laterDevicePermissions = SelectDeviceList.Where(s => s.StepTypeID == Model.StepTypeID && s.StepID > Model.StepID).ToList();
+                laterDevicePermissions.ForEach(dpmodel =>
                 {
                     dpmodel.StepID = dpmodel.StepID - 1;
                     // stepList was already renumbered, so looking up the new StepID returns the

@@ -16,7 +16,7 @@ namespace WPF_Scan_Telerik
     {
 
 
-        string deviceNod;
+        string deviceNo;
         DispatcherTimer dispatcherTimer;
 
         public WinViewData(string DeviceNo)
@@ -31,7 +31,7 @@ namespace WPF_Scan_Telerik
             // Stopped when the window closes, so a closed window no longer polls.
             this.Closed += (s, e) => dispatcherTimer.Stop();
 
-            this.deviceNod = DeviceNo;
+            this.deviceNo = DeviceNo;
             InitializeComponent();
             // Both loads run once here so the window is filled before the first tick.
             UseLoad();
@@ -54,8 +54,8 @@ namespace WPF_Scan_Telerik
         /// </summary>
         private void LoadMessage()
         {
-            int deviceNo = Convert.ToInt32(deviceNod);
-            error_List.ItemsSource = Apps.db.NS_Error.Where(s => s.ErrorDeviceNo == deviceNo)
+            int number = Convert.ToInt32(deviceNo);
+            error_List.ItemsSource = Apps.db.NS_Error.Where(s => s.ErrorDeviceNo == number)
                 .OrderByDescending(s => s.CreateDate).ToList()
                 .Select(s => s.CreateDate + "：" + s.ErrorContent).ToList();
         }
@@ -66,8 +66,8 @@ namespace WPF_Scan_Telerik
         /// </summary>
         private void UseLoad()
         {
-            int deviceNo = Convert.ToInt32(deviceNod);
-            var device = Apps.db.NS_Device.AsNoTracking().FirstOrDefault(s => s.DeviceNo == deviceNo);
+            int number = Convert.ToInt32(deviceNo);
+            var device = Apps.db.NS_Device.AsNoTracking().FirstOrDefault(s => s.DeviceNo == number);
             if (device == null)
                 return;
             lb_IsOnline.Text = device.IsOnline ? "状态：在线" : "状态：离线";
