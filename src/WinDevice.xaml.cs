@@ -53,8 +53,8 @@ namespace WPF_Scan_Telerik
         private void RadButton_Click(object sender, RoutedEventArgs e)
         {
             Apps.Confirm("确定要删除这个工序吗？",()=> {
-                var me = ((RadButton)sender);
-                int ID = Convert.ToInt32(me.Uid);
+                var button = (RadButton)sender;
+                int ID = Convert.ToInt32(button.Uid);
                 var permission = Apps.db.NS_DevicePermission.FirstOrDefault(s => s.ID == ID);
                 if (permission != null)
                 {
@@ -73,8 +73,8 @@ namespace WPF_Scan_Telerik
         private void RadButton_Click_1(object sender, RoutedEventArgs e)
         {
             Apps.Confirm("确定要删除这个平板数据吗？", () => {
-                var me = ((RadButton)sender);
-                int DeviceNo = Convert.ToInt32(me.Uid);
+                var button = (RadButton)sender;
+                int DeviceNo = Convert.ToInt32(button.Uid);
                 var permissions = Apps.db.NS_DevicePermission.Where(s => s.DeviceNo == DeviceNo);
                 Apps.db.NS_DevicePermission.RemoveRange(permissions);
                 var devices = Apps.db.NS_Device.Where(s => s.DeviceNo == DeviceNo);
@@ -90,8 +90,8 @@ namespace WPF_Scan_Telerik
 
         private void RadButton_Click_2(object sender, RoutedEventArgs e)
         {
-            var me = ((RadButton)sender);
-            int DeviceNo = Convert.ToInt32(me.Uid);
+            var button = (RadButton)sender;
+            int DeviceNo = Convert.ToInt32(button.Uid);
             var list = newlist.FirstOrDefault(s => s.DeviceNo== DeviceNo.ToString()).Details;
             WinDeviceAdd wda = new WinDeviceAdd(DeviceNo,list); 
             wda.Owner = this;

@@ -211,10 +211,10 @@ namespace WPF_Scan_Telerik
                 {
                     // The page size is raised for the export and set back to 33 afterwards, so the
                     // file can hold up to 500 rows, not just one page.
-                    ppop.PageSize = 500;
+                    dataPager.PageSize = 500;
                     exporter.ExportToXlsx(stream);
                     stream.Close();
-                    ppop.PageSize = 33;
+                    dataPager.PageSize = 33;
                     Apps.Alert("导出成功！");
 
                 }
